@@ -1,0 +1,9 @@
+namespace PDFToEXEConverter
+{
+    public static class CRCChecker
+    {
+        public static void WriteCRC(string exefile)
+        {
+        }
+    }
+}

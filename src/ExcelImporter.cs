@@ -1,0 +1,9 @@
+namespace PDFToEXEConverter
+{
+    public class ExcelImporter
+    {
+        public void ImportListExcel(string filepath)
+        {
+        }
+    }
+}

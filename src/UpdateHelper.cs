@@ -1,0 +1,13 @@
+namespace PDFToEXEConverter
+{
+    public static class UpdateHelper
+    {
+        public static void CheckVersion(bool silent)
+        {
+        }
+
+        public static void InitializeCheckVersionWeek()
+        {
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace PDFToEXEConverter
+{
+    public partial class frmAbout : CustomForm
+    {
+        public static string LDT = "";
+    }
+}

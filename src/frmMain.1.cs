@@ -1,0 +1,84 @@
+using System.Collections.Generic;
+using System.Data;
+using System.Diagnostics;
+using System.IO;
+using System.Windows.Forms;
+
+namespace PDFToEXEConverter
+{
+    public partial class frmMain : CustomForm
+    {
+        public static frmMain Instance = null;
+
+        public DataTable dt = new DataTable();
+
+        public bool InExit = false;
+        public bool InSetupOnLoad = false;
+        public bool InChangeLanguage = false;
+        public bool InSelectedWatermarkImage = false;
+        public bool SilentAdd = false;
+        public bool OperationStopped = false;
+        public bool OperationPaused = false;
+
+        public bool FreeForPersonalUse = false;
+        public bool FreeForPersonalAndCommercialUse = false;
+
+        public string Err = "";
+        public string FirstOutputDocument = "";
+        public string InputFilepath = "";
+        public string cmbOutputDirText = "";
+        public string txtEXEFilenameText = "";
+        public string txtFilename = "";
+
+        public int NoneImageTransition = -1;
+        public int NoneArrowsImageTransition = -1;
+
+        public Dictionary<string, string> dictMetadata = new Dictionary<string, string>();
+
+        public Process psFFMpeg = null;
+
+        public const int MM_MCINOTIFY = 0x3B9;
+
+        public frmMain()
+        {
+            InitializeComponent();
+
+            Instance = this;
+
+            dt.Columns.Add("filename");
+            dt.Columns.Add("fullfilepath");
+            dt.Columns.Add("sizekb");
+            dt.Columns.Add("filedate");
+            dt.Columns.Add("rootfolder");
+            dt.Columns.Add("password");
+
+            dgFiles.AutoGenerateColumns = false;
+            dgFiles.DataSource = dt;
+        }
+
+        public void AddFile(string filepath)
+        {
+            if (Module.IsPDFDocument(filepath) == false) return;
+
+            AddFile(filepath, "", Path.GetDirectoryName(filepath));
+            RecentFilesHelper.AddRecentFile(filepath);
+        }
+
+        private void ResizeControls()
+        {
+            dgFiles.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
+        }
+
+        private void CreateFFMpegProcess()
+        {
+            string ffmpeg = Properties.Settings.Default.FFMPEG64Bit == 1 ? "ffmpeg64.exe" : "ffmpeg.exe";
+
+            psFFMpeg = new Process();
+            psFFMpeg.StartInfo.FileName = Path.Combine(Application.StartupPath, ffmpeg);
+            psFFMpeg.StartInfo.UseShellExecute = false;
+            psFFMpeg.StartInfo.CreateNoWindow = true;
+            psFFMpeg.StartInfo.RedirectStandardOutput = true;
+            psFFMpeg.StartInfo.RedirectStandardError = true;
+        }
+    }
+}

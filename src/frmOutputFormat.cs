@@ -1,0 +1,6 @@
+namespace PDFToEXEConverter
+{
+    public partial class frmOutputFormat : CustomForm
+    {
+    }
+}

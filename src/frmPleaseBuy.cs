@@ -1,0 +1,6 @@
+namespace PDFToEXEConverter
+{
+    public partial class frmPleaseBuy : CustomForm
+    {
+    }
+}

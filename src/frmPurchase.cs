@@ -1,0 +1,7 @@
+namespace PDFToEXEConverter
+{
+    public partial class frmPurchase : CustomForm
+    {
+        public static bool RenMove = true;
+    }
+}

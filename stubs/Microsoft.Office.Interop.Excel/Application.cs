@@ -1,0 +1,6 @@
+namespace Microsoft.Office.Interop.Excel
+{
+    public class Application
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace PdfiumViewer
+{
+    public class PdfDocument
+    {
+    }
+}
