@@ -1,4 +1,6 @@
 using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
 
 namespace PDFToEXEConverter
 {
@@ -6,6 +8,25 @@ namespace PDFToEXEConverter
     {
         public static void SaveImageForRotateEXIF(string filepath, Image image)
         {
+            ImageFormat format = ImageFormat.Png;
+            switch (Path.GetExtension(filepath).ToLower())
+            {
+                case ".jpg":
+                case ".jpeg":
+                    format = ImageFormat.Jpeg;
+                    break;
+                case ".bmp":
+                    format = ImageFormat.Bmp;
+                    break;
+                case ".gif":
+                    format = ImageFormat.Gif;
+                    break;
+                case ".tif":
+                case ".tiff":
+                    format = ImageFormat.Tiff;
+                    break;
+            }
+            image.Save(filepath, format);
         }
     }
 }
