@@ -1,6 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 
@@ -13,7 +15,9 @@ namespace PDFToEXEConverter
         public DataTable dt = new DataTable();
 
         public bool InExit = false;
-        public bool InSetupOnLoad = false;
+        // True until SetupOnLoad has filled the controls, so that no preview update saves their
+        // empty values over the settings first.
+        public bool InSetupOnLoad = true;
         public bool InChangeLanguage = false;
         public bool InSelectedWatermarkImage = false;
         public bool SilentAdd = false;
@@ -42,6 +46,13 @@ namespace PDFToEXEConverter
         public frmMain()
         {
             InitializeComponent();
+
+            // Wired here, not in InitializeComponent, which ChangeLanguage runs again.
+            this.ClientSize = new Size(900, 650);
+            this.Load += new EventHandler(this.frmMain_Load);
+            this.FormClosing += new FormClosingEventHandler(this.frmMain_FormClosing);
+            this.KeyUp += new KeyEventHandler(this.frmMain_KeyUp);
+            this.Resize += new EventHandler(this.frmMain_Resize);
 
             Instance = this;
 

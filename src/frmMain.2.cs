@@ -127,7 +127,7 @@ namespace PDFToEXEConverter
 			// value.
 			if (s_temp != string.Empty)
 			{
-				string strEncryptedText = EncryptHelper.EncryptString(s_temp, "PASSWORD_ENCRYPTION_KEY_PLACEHOLDER");
+				string strEncryptedText = EncryptHelper.EncryptString(s_temp, "RESTRICTIONS_KEY_PLACEHOLDER");
                 Settings.Default.AskForPasswordValue = strEncryptedText;
 			}
 			else
@@ -156,7 +156,7 @@ namespace PDFToEXEConverter
 			Settings.Default.MaxReadingMinutes = (int)nudMaxReadingMinutes.Value;
 			Settings.Default.MaxReadingSeconds = (int)nudMaxReadingSeconds.Value;
 			Settings.Default.MaxPrintTimes = chkMaximumPrintTimes.Checked;
-			Settings.Default.MaxViewTimes = chkMaximumReadingTime.Checked;
+			Settings.Default.MaxViewTimes = chkMaximumViewTimes.Checked;
 			Settings.Default.MaxReading = chkMaximumReadingTime.Checked;
 			Settings.Default.ExpireAfterTime = chkExpireAfter.Checked;
 			Settings.Default.ExpireAfterTimeDays = (int)nudExpireAfterDays.Value;

@@ -199,7 +199,7 @@ namespace PDFToEXEConverter
             
 
             Properties.Settings.Default.MaxPrintTimes = chkMaximumPrintTimes.Checked;
-            Properties.Settings.Default.MaxViewTimes = chkMaximumReadingTime.Checked;
+            Properties.Settings.Default.MaxViewTimes = chkMaximumViewTimes.Checked;
             Properties.Settings.Default.MaxReading = chkMaximumReadingTime.Checked;
 
 

@@ -42,6 +42,7 @@ namespace PDFToEXEConverter
         public void AddFolder(string folder_path)
         {
             AddFolder(folder_path, "");
+            RecentFilesHelper.AddRecentFolder(folder_path);
         }
 
         public void AddFolder(string folder_path, string password)
@@ -313,7 +314,7 @@ namespace PDFToEXEConverter
                 // the box blank.
                 if (encpwd != string.Empty)
                 {
-                    string pwd = EncryptHelper.DecryptString(encpwd, "ENCRYPTION_KEY_PLACEHOLDER");
+                    string pwd = EncryptHelper.DecryptString(encpwd, "RESTRICTIONS_KEY_PLACEHOLDER");
                     this.txtAskForPassword.Text = pwd;
 
                 }
