@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
@@ -20,12 +21,15 @@ namespace PDFToEXEConverter.Tests
         // ships beside itself are put there.
         public static void ShipFiles()
         {
-            foreach (string file in Directory.GetFiles(ProgramDir))
+            foreach (string name in new string[] { "pk.dat", "VideoOptions.xml", "Language.de.txt", "app-admin.manifest" })
             {
-                string target = Path.Combine(Application.StartupPath, Path.GetFileName(file));
-                if (!File.Exists(target) || File.GetLastWriteTime(target) < File.GetLastWriteTime(file))
+                File.Copy(Path.Combine(ProgramDir, name), Path.Combine(Application.StartupPath, name), true);
+            }
+            foreach (string name in new string[] { "ffmpeg.exe", "ffmpeg64.exe" })
+            {
+                if (!File.Exists(Path.Combine(Application.StartupPath, name)))
                 {
-                    File.Copy(file, target, true);
+                    Process.Start("ln", "-s /usr/bin/ffmpeg \"" + Path.Combine(Application.StartupPath, name) + "\"").WaitForExit();
                 }
             }
         }
