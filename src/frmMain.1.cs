@@ -77,7 +77,12 @@ namespace PDFToEXEConverter
 
         private void ResizeControls()
         {
-            dgFiles.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
+            int width = dgFiles.ClientSize.Width - dgFiles.RowHeadersWidth - SystemInformation.VerticalScrollBarWidth;
+            colFileName.Width = width * 20 / 100;
+            colFullFilePath.Width = width * 40 / 100;
+            colSizeKB.Width = width * 10 / 100;
+            colFileDate.Width = width * 18 / 100;
+            colPassword.Width = width * 12 / 100;
         }
 
         private void CreateFFMpegProcess()
