@@ -1,13 +1,12 @@
-using System.Windows.Forms;
-
 namespace PDFToEXEConverter
 {
     public partial class frmMultipleFiles : CustomForm
     {
-        public TextBox txtFiles = new TextBox();
-
         public frmMultipleFiles(bool readOnly, string files)
         {
+            InitializeComponent();
+            txtFiles.Text = files;
+            txtFiles.ReadOnly = readOnly;
         }
     }
 }
