@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -6,6 +7,18 @@ namespace PDFToEXEConverter
 {
     public partial class frmOptions : CustomForm
     {
+        public frmOptions()
+        {
+            InitializeComponent();
+            txtEXEFilename.Text = frmMain.Instance.txtEXEFilename.Text;
+        }
+
+        private void btnOK_Click(object sender, EventArgs e)
+        {
+            Properties.Settings.Default.EXEFilename = txtEXEFilename.Text;
+            frmMain.Instance.txtEXEFilename.Text = txtEXEFilename.Text;
+        }
+
         public static void SaveImageForRotateEXIF(string filepath, Image image)
         {
             ImageFormat format = ImageFormat.Png;
