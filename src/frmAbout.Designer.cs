@@ -38,7 +38,7 @@ namespace PDFToEXEConverter
 
         private Label lblTitle;
         private Label lblVersion;
-        private Label lblLicense;
+        internal Label lblLicense;
         private Button btnOK;
     }
 }

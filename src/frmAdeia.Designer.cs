@@ -39,8 +39,8 @@ namespace PDFToEXEConverter
         }
 
         private Label lblKey;
-        private TextBox txtKey;
-        private Button btnOK;
+        internal TextBox txtKey;
+        internal Button btnOK;
         private Button btnCancel;
     }
 }

@@ -40,8 +40,8 @@ namespace PDFToEXEConverter
         }
 
         private Label lblEXEFilename;
-        private TextBox txtEXEFilename;
-        private Button btnOK;
+        internal TextBox txtEXEFilename;
+        internal Button btnOK;
         private Button btnCancel;
     }
 }

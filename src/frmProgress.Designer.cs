@@ -51,8 +51,8 @@ namespace PDFToEXEConverter
         public Label lblJoinNumber;
         private Label lblTime;
         public ProgressBar progressBar1;
-        private Button btnPause;
-        private Button btnStop;
+        internal Button btnPause;
+        internal Button btnStop;
         public Timer timTime;
     }
 }

@@ -219,7 +219,11 @@ namespace PDFToEXEConverter.Tests
         {
             string a = TestEnv.MakePdf(Path.Combine(dir, "a.pdf"), 1, "A");
             frm = TestEnv.StartMain(a, a);
-            frm.bwConvertToEXE.ProgressChanged += delegate { frmMain.Instance.OperationStopped = true; };
+            frm.bwConvertToEXE.ProgressChanged += delegate
+            {
+                frmProgress.Instance.Show();
+                frmProgress.Instance.btnStop.PerformClick();
+            };
             string errors;
 
             Assert.Contains("Operation Stopped !", Convert(out errors));

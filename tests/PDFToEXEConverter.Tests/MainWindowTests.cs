@@ -234,6 +234,8 @@ namespace PDFToEXEConverter.Tests
             try
             {
                 string output = TestEnv.Console(() => frm.languages1ToolStripMenuItem.DropDownItems[1].PerformClick());
+                // Takes the quit message that Application.Exit posted, so that later dialogs stay open.
+                Application.DoEvents();
 
                 Assert.Contains(TranslateHelper.Translate("Please restart the application"), output);
                 Settings.Default.Reload();

@@ -17,10 +17,14 @@ namespace PDFToEXEConverter.Tests
     {
         public static readonly string ProgramDir = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../src/bin/Debug/net48"));
 
+        private static bool shipped = false;
+
         // In the test host Application.StartupPath is the host's folder, so the files the program
         // ships beside itself are put there.
         public static void ShipFiles()
         {
+            if (shipped) return;
+            shipped = true;
             foreach (string name in new string[] { "pk.dat", "VideoOptions.xml", "Language.de.txt", "app-admin.manifest" })
             {
                 File.Copy(Path.Combine(ProgramDir, name), Path.Combine(Application.StartupPath, name), true);
