@@ -280,26 +280,6 @@ namespace PDFToEXEConverter.Tests
             Assert.ThrowsAny<Exception>(() => EncryptHelper.DecryptString(enc, "other"));
         }
 
-        // Centre of the pixels that are not white, as a column and row of the image's thirds.
-        private static Point DrawnThird(Bitmap bmp)
-        {
-            long x = 0, y = 0, n = 0;
-            for (int i = 0; i < bmp.Width; i++)
-            {
-                for (int j = 0; j < bmp.Height; j++)
-                {
-                    Color c = bmp.GetPixel(i, j);
-                    if (c.R < 128 || c.G < 128 || c.B < 128)
-                    {
-                        x += i;
-                        y += j;
-                        n++;
-                    }
-                }
-            }
-            return new Point((int)(x / n) * 3 / bmp.Width, (int)(y / n) * 3 / bmp.Height);
-        }
-
         private static Bitmap White()
         {
             Bitmap bmp = new Bitmap(300, 300);
@@ -328,8 +308,8 @@ namespace PDFToEXEConverter.Tests
             for (int position = 0; position < 9; position++)
             {
                 Point expected = new Point(position % 3, position / 3);
-                Assert.Equal(expected, DrawnThird((Bitmap)LogoTextWriter.AddLogoText(White(), "LOGO", position, 0, 0)));
-                Assert.Equal(expected, DrawnThird(WatermarkHelper.AddWatermark(White(), position, 30, 30, 100, 0, 0, mark)));
+                Assert.Equal(expected, TestEnv.DrawnThird((Bitmap)LogoTextWriter.AddLogoText(White(), "LOGO", position, 0, 0)));
+                Assert.Equal(expected, TestEnv.DrawnThird(WatermarkHelper.AddWatermark(White(), position, 30, 30, 100, 0, 0, mark)));
             }
         }
     }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
@@ -46,6 +47,26 @@ namespace PDFToEXEConverter.Tests
             frmMain frm = new frmMain();
             frm.Show();
             return frm;
+        }
+
+        // Centre of the drawn dark pixels, as a column and row of the image's thirds.
+        public static Point DrawnThird(Bitmap bmp)
+        {
+            long x = 0, y = 0, n = 0;
+            for (int i = 0; i < bmp.Width; i++)
+            {
+                for (int j = 0; j < bmp.Height; j++)
+                {
+                    Color c = bmp.GetPixel(i, j);
+                    if (c.A > 128 && (c.R < 128 || c.G < 128 || c.B < 128))
+                    {
+                        x += i;
+                        y += j;
+                        n++;
+                    }
+                }
+            }
+            return new Point((int)(x / n) * 3 / bmp.Width, (int)(y / n) * 3 / bmp.Height);
         }
 
         public static string NewFolder()
