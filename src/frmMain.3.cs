@@ -317,6 +317,7 @@ namespace PDFToEXEConverter
         /// </summary>
         public void tsbConvertToEXE_Click(object sender, EventArgs e)
         {
+            bool converted = false;
             try
             {
                 if (dgFiles.Rows.Count == 0)
@@ -387,6 +388,7 @@ namespace PDFToEXEConverter
                 {
                     Application.DoEvents();
                 }
+                converted = true;
 
 
                 if (Module.LimitReached)
@@ -414,61 +416,65 @@ namespace PDFToEXEConverter
                 this.Cursor = null;
 
 
-                // Stop takes precedence over errors. Errors are shown in a dialog in the UI and
-                // through Module.ShowError on the command line.
-                if (OperationStopped)
+                // After an early return there is no result to report.
+                if (converted)
                 {
-                    Module.ShowMessage("Operation Stopped !");
-                }
-                else if (Err != String.Empty)
-                {
-                    if (!Module.IsCommandLine)
+                    // Stop takes precedence over errors. Errors are shown in a dialog in the UI and
+                    // through Module.ShowError on the command line.
+                    if (OperationStopped)
                     {
-                        frmMessage ffr = new frmMessage();
-                        ffr.lblMsg.Text = TranslateHelper.Translate("Operation completed with Errors !");
-                        ffr.txtMsg.Text = Err;
-                        ffr.ShowDialog(this);
+                        Module.ShowMessage("Operation Stopped !");
+                    }
+                    else if (Err != String.Empty)
+                    {
+                        if (!Module.IsCommandLine)
+                        {
+                            frmMessage ffr = new frmMessage();
+                            ffr.lblMsg.Text = TranslateHelper.Translate("Operation completed with Errors !");
+                            ffr.txtMsg.Text = Err;
+                            ffr.ShowDialog(this);
+                        }
+                        else
+                        {
+                            Module.ShowError(Err);
+                        }
                     }
                     else
                     {
-                        Module.ShowError(Err);
-                    }
-                }
-                else
-                {
-                    if (Properties.Settings.Default.ShowMessageOnSucess == true)
-                    {
-                        Module.ShowMessage("Operation completed successfully !");
-                    }
-                }
-
-
-                if (!Module.IsCommandLine)
-                {
-                    if (chkEmailSlideshow.Checked)
-                    {
-
-                        frmMailMessage fr2 = new frmMailMessage();
-
-                        if (fr2.ShowDialog(this) == DialogResult.OK)
+                        if (Properties.Settings.Default.ShowMessageOnSucess == true)
                         {
-                            // Only FirstOutputDocument is attached to the message.
-                            MailMessage.SendEmailMessage(FirstOutputDocument, fr2.txtFrom.Text, fr2.txtTo.Text, fr2.txtBody.Text, fr2.txtSubject.Text);
-                        }
-
-                    }
-
-                    if (exploreFirstOutputDocumentToolStripMenuItem.Checked)
-                    {
-                        // Explorer is opened only when the first output really exists on disk.
-                        if (System.IO.File.Exists(FirstOutputDocument))
-                        {
-                            ExploreOnFinish();
+                            Module.ShowMessage("Operation completed successfully !");
                         }
                     }
+
+
+                    if (!Module.IsCommandLine)
+                    {
+                        if (chkEmailSlideshow.Checked)
+                        {
+
+                            frmMailMessage fr2 = new frmMailMessage();
+
+                            if (fr2.ShowDialog(this) == DialogResult.OK)
+                            {
+                                // Only FirstOutputDocument is attached to the message.
+                                MailMessage.SendEmailMessage(FirstOutputDocument, fr2.txtFrom.Text, fr2.txtTo.Text, fr2.txtBody.Text, fr2.txtSubject.Text);
+                            }
+
+                        }
+
+                        if (exploreFirstOutputDocumentToolStripMenuItem.Checked)
+                        {
+                            // Explorer is opened only when the first output really exists on disk.
+                            if (System.IO.File.Exists(FirstOutputDocument))
+                            {
+                                ExploreOnFinish();
+                            }
+                        }
+                    }
+
+
                 }
-
-
             }
         }
 
@@ -500,16 +506,17 @@ namespace PDFToEXEConverter
             }
             else
             {
-                // The pause is checked only once, before the first file.
-                while (OperationPaused)
-                {
-                    Application.DoEvents();
-                }
-
                 int i = 0;
 
                 while (i < dgFiles.Rows.Count)
                 {
+                    // Stop ends the batch before the next file, and Pause holds it there.
+                    if (OperationStopped || bwConvertToEXE.CancellationPending) break;
+                    while (OperationPaused)
+                    {
+                        Application.DoEvents();
+                    }
+
                     try
                     {
 

@@ -16,6 +16,20 @@ namespace PDFToEXEConverter.Properties
             get { return defaultInstance; }
         }
 
+        // Mono writes a setting that still holds its default value as an empty value, which reads
+        // back as an empty colour or date, so each user setting is set to its value first.
+        public override void Save()
+        {
+            foreach (SettingsProperty property in Properties)
+            {
+                if (property.Attributes[typeof(UserScopedSettingAttribute)] != null)
+                {
+                    this[property.Name] = this[property.Name];
+                }
+            }
+            base.Save();
+        }
+
         [ApplicationScopedSetting, DefaultSettingValue("http://vendor.example/version.txt")]
         public string VersionURL { get { return (string)this["VersionURL"]; } }
 

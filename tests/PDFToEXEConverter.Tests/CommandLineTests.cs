@@ -51,7 +51,7 @@ namespace PDFToEXEConverter.Tests
             code = Run(dir, "/cmd", out output, out errors);
 
             Assert.Equal(0, code);
-            Assert.Contains("Please add a Document first !", output);
+            Assert.Equal("Please add a Document first !", output.Trim());
             Directory.Delete(dir, true);
         }
     }

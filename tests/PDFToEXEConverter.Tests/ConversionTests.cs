@@ -107,7 +107,10 @@ namespace PDFToEXEConverter.Tests
             frm = TestEnv.StartMain();
             string errors;
 
-            Assert.Contains("Please add a Document first !", Convert(out errors));
+            string output = Convert(out errors);
+
+            Assert.Contains("Please add a Document first !", output);
+            Assert.DoesNotContain("Operation completed", output);
         }
 
         [Fact]
@@ -218,15 +221,17 @@ namespace PDFToEXEConverter.Tests
         public void StopEndsWithOperationStopped()
         {
             string a = TestEnv.MakePdf(Path.Combine(dir, "a.pdf"), 1, "A");
-            frm = TestEnv.StartMain(a, a);
+            frm = TestEnv.StartMain(a, a, a);
             frm.bwConvertToEXE.ProgressChanged += delegate
             {
                 frmProgress.Instance.Show();
                 frmProgress.Instance.btnStop.PerformClick();
             };
+            int since = Module.GeneratedTemporaryFiles.Count;
             string errors;
 
             Assert.Contains("Operation Stopped !", Convert(out errors));
+            Assert.True(PreparedProjects(since).Count < 3);
         }
 
         [Theory]
