@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Windows.Forms;
 using PDFToEXEConverter.Properties;
 
@@ -51,7 +52,14 @@ namespace PDFToEXEConverter
             foreach (string path in OutputFolderHelper.SplitList(list))
             {
                 string p = path;
-                menu.DropDownItems.Add(p, null, delegate { add(p); });
+                // An entry whose file or folder is gone since is passed over.
+                menu.DropDownItems.Add(p, null, delegate
+                {
+                    if (File.Exists(p) || Directory.Exists(p))
+                    {
+                        add(p);
+                    }
+                });
             }
         }
     }

@@ -72,7 +72,7 @@ namespace PDFToEXEConverter
             if (Module.IsPDFDocument(filepath) == false) return;
 
             AddFile(filepath, "", Path.GetDirectoryName(filepath));
-            RecentFilesHelper.AddRecentFile(filepath);
+            RecentFilesHelper.AddRecentFile(Path.GetFullPath(filepath));
         }
 
         private void ResizeControls()

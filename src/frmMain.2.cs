@@ -71,6 +71,7 @@ namespace PDFToEXEConverter
 			Settings.Default.ZIPPackage = chkZIPSlideshow.Checked;
 
 			Settings.Default.ExploreDocumentOnFinish = exploreFirstOutputDocumentToolStripMenuItem.Checked;
+			Settings.Default.KeepFolderStructure = keepFolderStructureToolStripMenuItem.Checked;
 
 			Settings.Default.StayDuration = nudStayDuration.Value;
 			Settings.Default.ImageTransition = cmbImageTransition.SelectedIndex;

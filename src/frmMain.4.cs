@@ -285,7 +285,6 @@ namespace PDFToEXEConverter
                     nudWatermarkWidth.Value = ImageOriginal.Width;
                     nudWatermarkHeight.Value = ImageOriginal.Height;
                     Settings.Default.WatermarkLogoFilepath = ofd.FileName;
-                    UpdateLogoWatermark();
                 }
                 catch
                 {
@@ -296,6 +295,7 @@ namespace PDFToEXEConverter
                 {
                     InSelectedWatermarkImage = false;
                 }
+                UpdateLogoWatermark();
             }
         }
         private void UpdateLogoWatermark()
@@ -528,7 +528,7 @@ namespace PDFToEXEConverter
             string OutputDir = "";
             string PDFFilename = "";
             string OutputFilepath = "";
-            PDFFilename = dgFiles.CurrentRow.Cells["colFullFilePath"].Value.ToString();
+            PDFFilename = (dgFiles.CurrentRow ?? dgFiles.Rows[0]).Cells["colFullFilePath"].Value.ToString();
             // The output path is rebuilt from the current row using the same three combo-box
             // forms: same folder as the document, a subfolder under it, or an absolute folder.
             // "[FILENAME]" in the name template becomes the document name without extension, so
@@ -714,6 +714,7 @@ namespace PDFToEXEConverter
             // radioButton8 and radioButton9 are the default positions for the logo and the
             // watermark after a reset.
             radioButton8.Checked = true;
+            Settings.Default.LogoPosition = int.Parse(radioButton8.Tag.ToString());
             nudWatermarkOffsetX.Value = 0;
             nudWatermarkOffsetY.Value = 0;
             nudWatermarkOpacity.Value = 100;
@@ -727,6 +728,7 @@ namespace PDFToEXEConverter
             nudWatermarkHeight.Value = 1;
             txtWatermarkImage.Text = "";
             radioButton9.Checked = true;
+            Settings.Default.WatermarkLogoPosition = int.Parse(radioButton9.Tag.ToString());
             radioButton10.Checked = false;
             radioButton11.Checked = false;
             radioButton12.Checked = false;

@@ -42,7 +42,7 @@ namespace PDFToEXEConverter
         public void AddFolder(string folder_path)
         {
             AddFolder(folder_path, "");
-            RecentFilesHelper.AddRecentFolder(folder_path);
+            RecentFilesHelper.AddRecentFolder(Path.GetFullPath(folder_path));
         }
 
         public void AddFolder(string folder_path, string password)
@@ -306,6 +306,7 @@ namespace PDFToEXEConverter
 
                 // The text is masked unless the user chose to show the password.
                 this.txtAskForPassword.UseSystemPasswordChar = (Properties.Settings.Default.ShowAskForPassword == false);
+                this.chkShowPassword.Checked = Properties.Settings.Default.ShowAskForPassword;
                 this.chkAskForPassword.Checked = Properties.Settings.Default.AskForPassword;
                 string encpwd = Properties.Settings.Default.AskForPasswordValue;
 

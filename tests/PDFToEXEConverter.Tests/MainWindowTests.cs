@@ -192,6 +192,9 @@ namespace PDFToEXEConverter.Tests
             frm.cmbImageTransition.SelectedIndex = 5;
             frm.dpViewToDate.Checked = true;
             frm.dpViewToDate.Value = new DateTime(2030, 5, 6);
+            frm.keepFolderStructureToolStripMenuItem.PerformClick();
+            frm.chkShowPassword.Checked = true;
+            frm.txtAskForPassword.UseSystemPasswordChar = false;
             string temp = Module.TempFolder;
 
             TestEnv.Console(() => frm.Close());
@@ -209,6 +212,8 @@ namespace PDFToEXEConverter.Tests
             Assert.Equal(4.5m, frm.nudStayDuration.Value);
             Assert.Equal(5, frm.cmbImageTransition.SelectedIndex);
             Assert.Equal(new DateTime(2030, 5, 6), frm.dpViewToDate.Value.Date);
+            Assert.True(frm.keepFolderStructureToolStripMenuItem.Checked);
+            Assert.True(frm.chkShowPassword.Checked);
         }
 
         [Fact]

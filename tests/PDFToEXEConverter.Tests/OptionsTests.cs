@@ -129,6 +129,7 @@ namespace PDFToEXEConverter.Tests
             Assert.True(frm.chkAllowPrint.Checked);
             Assert.True(frm.radioButton8.Checked && !frm.rd1.Checked);
             Assert.True(frm.radioButton9.Checked);
+            Assert.Equal(8, Settings.Default.LogoPosition);
             Assert.Equal(100, frm.tbWatermarkOpacity.Value);
             Assert.Equal(Color.Black.ToArgb(), frm.btnBackgroundColor.BackColor.ToArgb());
         }
@@ -145,6 +146,15 @@ namespace PDFToEXEConverter.Tests
             frm = TestEnv.StartMain();
             Assert.Equal(dir, frm.cmbOutputDir.Items[4]);
             Assert.Equal(dir, frm.cmbOutputDir.Text);
+        }
+
+        [Fact]
+        public void OpenFolderWorksRightAfterTheStart()
+        {
+            frm = TestEnv.StartMain(TestEnv.MakePdf(Path.Combine(dir, "a.pdf"), 1, "A"));
+            frm.tabControl1.SelectedTab = frm.tabPage2;
+
+            frm.btnOpenFolder.PerformClick();
         }
 
         [Fact]
@@ -173,13 +183,18 @@ namespace PDFToEXEConverter.Tests
             string folder = Path.Combine(dir, "more");
             Directory.CreateDirectory(folder);
             TestEnv.MakePdf(Path.Combine(folder, "b.pdf"), 1, "B");
-            frm = TestEnv.StartMain(pdf, folder);
+            string gone = TestEnv.MakePdf(Path.Combine(dir, "gone.pdf"), 1, "G");
+            Environment.CurrentDirectory = dir;
+            frm = TestEnv.StartMain("gone.pdf", pdf, folder);
             TestEnv.Console(() => frm.Close());
+            File.Delete(gone);
 
             frm = TestEnv.StartMain();
             Assert.Equal(pdf, frm.recentFilesToolStripMenuItem.DropDownItems[0].Text);
+            Assert.Equal(gone, frm.recentFilesToolStripMenuItem.DropDownItems[1].Text);
             Assert.Equal(folder, frm.recentFoldersToolStripMenuItem.DropDownItems[0].Text);
             frm.recentFilesToolStripMenuItem.DropDownItems[0].PerformClick();
+            frm.recentFilesToolStripMenuItem.DropDownItems[1].PerformClick();
             frm.recentFoldersToolStripMenuItem.DropDownItems[0].PerformClick();
             Assert.Equal(2, frm.dt.Rows.Count);
         }
