@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using Excel = Microsoft.Office.Interop.Excel;
 
@@ -34,11 +33,6 @@ namespace PDFToEXEConverter
                 }
 
                 wb.Close(false);
-            }
-            catch (Exception ex)
-            {
-                Module.ShowError(TranslateHelper.Translate("Error could not import list from Excel File") + " : " + ex.Message);
-                return;
             }
             finally
             {
