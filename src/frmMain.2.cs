@@ -225,6 +225,7 @@ namespace PDFToEXEConverter
 			Settings.Default.KeepLastModificationDate = chkKeepLastModificationDate.Checked;
 			Settings.Default.ShowMessageOnSucess = showMessageOnSucessToolStripMenuItem.Checked;
 
+			SaveSizeLocation();
 			Settings.Default.Save();
 		}
 

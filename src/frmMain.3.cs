@@ -510,12 +510,12 @@ namespace PDFToEXEConverter
 
                 while (i < dgFiles.Rows.Count)
                 {
-                    // Stop ends the batch before the next file, and Pause holds it there.
-                    if (OperationStopped || bwConvertToEXE.CancellationPending) break;
-                    while (OperationPaused)
+                    // Pause holds the batch before the next file, and Stop ends it there.
+                    while (OperationPaused && !OperationStopped)
                     {
                         Application.DoEvents();
                     }
+                    if (OperationStopped || bwConvertToEXE.CancellationPending) break;
 
                     try
                     {

@@ -487,6 +487,22 @@ namespace PDFToEXEConverter
             }
             Process.Start(GetMachineSignatureFileName);
         }
+        private void cmbOutputDir_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            // Entry 1, "Subfolder of Document", asks for the name and leaves the
+            // "Subfolder : <name>" form that the conversion reads. A choice restored at start,
+            // Cancel or an empty name go back to "Same Folder of Document".
+            if (cmbOutputDir.SelectedIndex != 1) return;
+            frmSubfolder f = new frmSubfolder();
+            if (!InSetupOnLoad && f.ShowDialog(this) == DialogResult.OK && f.txtSubfolder.Text.Trim() != string.Empty)
+            {
+                cmbOutputDir.Text = TranslateHelper.Translate("Subfolder") + " : " + f.txtSubfolder.Text.Trim();
+            }
+            else
+            {
+                cmbOutputDir.SelectedIndex = 0;
+            }
+        }
         private void btnChangeFolder_Click(object sender, EventArgs e)
         {
             FolderBrowserDialog fbd = new FolderBrowserDialog();
@@ -744,6 +760,7 @@ namespace PDFToEXEConverter
             chkZIPSlideshow.Checked = false;
             chkEmailSlideshow.Checked = false;
             btnBackgroundColor.BackColor = System.Drawing.Color.Black;
+            Settings.Default.BackgroundColor = btnBackgroundColor.BackColor;
         }
         private void tabPage1_Click(object sender, EventArgs e)
         {

@@ -437,6 +437,7 @@ namespace PDFToEXEConverter
             this.label9.AutoSize = true;
             this.cmbOutputDir.Location = new Point(130, 12);
             this.cmbOutputDir.Size = new Size(450, 21);
+            this.cmbOutputDir.SelectedIndexChanged += new EventHandler(this.cmbOutputDir_SelectedIndexChanged);
             this.btnChangeFolder.Location = new Point(590, 11);
             this.btnChangeFolder.Size = new Size(110, 23);
             this.btnChangeFolder.Text = "Change Folder";

@@ -703,6 +703,8 @@ namespace PDFToEXEConverter
                 // SetupOnLoad must then reload every setting into the fresh controls.
                 this.Controls.Clear();
                 this.InitializeComponent();
+                dgFiles.AutoGenerateColumns = false;
+                dgFiles.DataSource = dt;
 
 
                 this.SetupOnLoad();

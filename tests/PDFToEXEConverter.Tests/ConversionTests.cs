@@ -218,20 +218,35 @@ namespace PDFToEXEConverter.Tests
         }
 
         [Fact]
-        public void StopEndsWithOperationStopped()
+        public void StopWhilePausedEndsTheBatchAtOnce()
         {
             string a = TestEnv.MakePdf(Path.Combine(dir, "a.pdf"), 1, "A");
             frm = TestEnv.StartMain(a, a, a);
-            frm.bwConvertToEXE.ProgressChanged += delegate
+            // Resumes after a while, so that a Stop that waits for Resume fails instead of hanging.
+            System.Windows.Forms.Timer resume = new System.Windows.Forms.Timer();
+            resume.Interval = 3000;
+            resume.Tick += delegate { resume.Stop(); frm.OperationPaused = false; };
+            bool stopped = false;
+            frm.bwConvertToEXE.ProgressChanged += delegate(object sender, System.ComponentModel.ProgressChangedEventArgs e)
             {
                 frmProgress.Instance.Show();
-                frmProgress.Instance.btnStop.PerformClick();
+                if (e.ProgressPercentage == -1 && !stopped)
+                {
+                    frmProgress.Instance.btnPause.PerformClick();
+                }
+                else if (e.ProgressPercentage == -2 && !stopped)
+                {
+                    stopped = true;
+                    System.Threading.Thread.Sleep(300);
+                    frmProgress.Instance.btnStop.PerformClick();
+                    resume.Start();
+                }
             };
             int since = Module.GeneratedTemporaryFiles.Count;
             string errors;
 
             Assert.Contains("Operation Stopped !", Convert(out errors));
-            Assert.True(PreparedProjects(since).Count < 3);
+            Assert.Single(PreparedProjects(since));
         }
 
         [Theory]
@@ -253,16 +268,9 @@ namespace PDFToEXEConverter.Tests
             Assert.True(File.Exists(Path.Combine(dir, "belbenexAudioBackgroundMusic.wav")));
         }
 
-        [Fact]
-        public void PreparedProjectBuildsWithXbuild()
+        // Builds a prepared project with xbuild and loads the slideshow it gives, without a window.
+        private static Assembly BuildSlideshow(string project)
         {
-            string a = TestEnv.MakePdf(Path.Combine(dir, "a.pdf"), 2, "A");
-            frm = TestEnv.StartMain(a);
-            int since = Module.GeneratedTemporaryFiles.Count;
-            string errors;
-            Convert(out errors);
-            string project = PreparedProjects(since)[0];
-
             ProcessStartInfo psi = new ProcessStartInfo("xbuild", "myProject.csproj");
             psi.WorkingDirectory = project;
             psi.UseShellExecute = false;
@@ -270,8 +278,55 @@ namespace PDFToEXEConverter.Tests
             Process p = Process.Start(psi);
             string log = p.StandardOutput.ReadToEnd();
             p.WaitForExit();
+            string exe = Path.Combine(project, "bin", "Debug", "EXESlideshow.exe");
+            Assert.True(File.Exists(exe), log);
+            return Assembly.Load(File.ReadAllBytes(exe));
+        }
 
-            Assert.True(File.Exists(Path.Combine(project, "bin", "Debug", "EXESlideshow.exe")), log);
+        private static string CheckRestrictions(Assembly slideshow, XmlElement misc)
+        {
+            return (string)slideshow.GetType("EXESlideshow.frmSlideshow").GetMethod("CheckRestrictions").Invoke(null, new object[] { misc });
+        }
+
+        [Fact]
+        public void BuiltSlideshowsKeepMaxViewTimesAndViewToDate()
+        {
+            string a = TestEnv.MakePdf(Path.Combine(dir, "a.pdf"), 1, "A");
+            frm = TestEnv.StartMain(a);
+            frm.chkMaximumViewTimes.Checked = true;
+            frm.nudMaximumViewTimes.Value = 1;
+            int since = Module.GeneratedTemporaryFiles.Count;
+            string errors;
+            Convert(out errors);
+            frm.chkMaximumViewTimes.Checked = false;
+            frm.dpViewToDate.Checked = true;
+            frm.dpViewToDate.Value = DateTime.Today.AddDays(-1);
+            Convert(out errors);
+            List<string> projects = PreparedProjects(since);
+
+            Assembly counted = BuildSlideshow(projects[0]);
+            Assert.Null(CheckRestrictions(counted, Misc(projects[0])));
+            Assert.Equal("This Slideshow has expired !", CheckRestrictions(counted, Misc(projects[0])));
+            Assert.Equal("This Slideshow can not be viewed at this Date or Time !", CheckRestrictions(BuildSlideshow(projects[1]), Misc(projects[1])));
+        }
+
+        [Fact]
+        public void SlideshowOpensOnlyOnAListedMachineSignature()
+        {
+            frm = TestEnv.StartMain(TestEnv.MakePdf(Path.Combine(dir, "a.pdf"), 1, "A"));
+            frm.chkViewMachineSignature.Checked = true;
+            frm.txtViewMachineSignatures.Text = "0000-0000-0000-0000";
+            int since = Module.GeneratedTemporaryFiles.Count;
+            string errors;
+            Convert(out errors);
+            string project = PreparedProjects(since)[0];
+            Assembly slideshow = BuildSlideshow(project);
+            XmlElement misc = Misc(project);
+
+            Assert.Equal("This Slideshow can not be viewed by this User or on this Computer !", CheckRestrictions(slideshow, misc));
+            string signature = (string)slideshow.GetType("PDFToEXEConverter.MachineSignature").GetMethod("Get").Invoke(null, null);
+            misc.SetAttribute("ViewMachineSignatures", "0000-0000-0000-0000;\r\n" + signature);
+            Assert.Null(CheckRestrictions(slideshow, misc));
         }
 
         [Fact]

@@ -195,6 +195,7 @@ namespace PDFToEXEConverter.Tests
             frm.keepFolderStructureToolStripMenuItem.PerformClick();
             frm.chkShowPassword.Checked = true;
             frm.txtAskForPassword.UseSystemPasswordChar = false;
+            Module.TempFolderGUID = "";
             string temp = Module.TempFolder;
 
             TestEnv.Console(() => frm.Close());
@@ -214,6 +215,7 @@ namespace PDFToEXEConverter.Tests
             Assert.Equal(new DateTime(2030, 5, 6), frm.dpViewToDate.Value.Date);
             Assert.True(frm.keepFolderStructureToolStripMenuItem.Checked);
             Assert.True(frm.chkShowPassword.Checked);
+            Assert.NotEqual(-1, Settings.Default.Width);
         }
 
         [Fact]
@@ -249,6 +251,24 @@ namespace PDFToEXEConverter.Tests
                 Assert.EndsWith(TranslateHelper.Translate("Trial Version - Unlicensed - Please Buy !").ToUpper(), frm.Text);
                 Assert.NotEqual("Same Folder of Document", frm.cmbOutputDir.Items[0]);
                 Assert.Equal("Not translated", TranslateHelper.Translate("Not translated"));
+            }
+            finally
+            {
+                Settings.Default.Language = "en";
+                frmLanguage.SetLanguage();
+            }
+        }
+    
+        [Fact]
+        public void ListKeepsItsRowsAndShowsNewOnesAfterALanguageChange()
+        {
+            frm = TestEnv.StartMain(TestEnv.MakePdf(Path.Combine(dir, "a.pdf"), 1, "A"));
+            try
+            {
+                Invoke("ChangeLanguage", "de");
+                frm.AddFile(TestEnv.MakePdf(Path.Combine(dir, "b.pdf"), 1, "B"));
+
+                Assert.Equal(2, frm.dgFiles.Rows.Count);
             }
             finally
             {

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -119,7 +120,7 @@ namespace PDFToEXEConverter.Tests
             frm.chkAllowPrint.Checked = false;
             frm.rd1.PerformClick();
             frm.nudWatermarkOpacity.Value = 10;
-            frm.btnBackgroundColor.BackColor = Color.Red;
+            Settings.Default.BackgroundColor = frm.btnBackgroundColor.BackColor = Color.Red;
 
             frm.tsbClearOptions.PerformClick();
 
@@ -132,6 +133,7 @@ namespace PDFToEXEConverter.Tests
             Assert.Equal(8, Settings.Default.LogoPosition);
             Assert.Equal(100, frm.tbWatermarkOpacity.Value);
             Assert.Equal(Color.Black.ToArgb(), frm.btnBackgroundColor.BackColor.ToArgb());
+            Assert.Equal(Color.Black.ToArgb(), Settings.Default.BackgroundColor.ToArgb());
         }
 
         [Fact]
@@ -155,6 +157,51 @@ namespace PDFToEXEConverter.Tests
             frm.tabControl1.SelectedTab = frm.tabPage2;
 
             frm.btnOpenFolder.PerformClick();
+        }
+
+        [Fact]
+        public void SubfolderOfDocumentAsksForTheNameAndOpenFolderGoesThere()
+        {
+            Settings.Default.OutputFolderIndex = 1;
+            frm = TestEnv.StartMain(TestEnv.MakePdf(Path.Combine(dir, "a.pdf"), 1, "A"));
+            Assert.Equal(0, frm.cmbOutputDir.SelectedIndex);
+            EventHandler answer = delegate
+            {
+                foreach (Form f in Application.OpenForms)
+                {
+                    if (f is frmSubfolder)
+                    {
+                        ((frmSubfolder)f).txtSubfolder.Text = "out";
+                        ((frmSubfolder)f).btnOK.PerformClick();
+                        break;
+                    }
+                }
+            };
+            Application.Idle += answer;
+            frm.cmbOutputDir.SelectedIndex = 1;
+            Application.Idle -= answer;
+            Assert.Equal("Subfolder : out", frm.cmbOutputDir.Text);
+
+            // An explorer of the test's own records the path Open Folder hands on.
+            string args = Path.Combine(dir, "args");
+            File.WriteAllText(Path.Combine(dir, "explorer"), "#!/bin/sh\necho \"$*\" > \"" + args + "\"\n");
+            Process.Start("chmod", "+x \"" + Path.Combine(dir, "explorer") + "\"").WaitForExit();
+            string path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", dir + ":" + path);
+            try
+            {
+                frm.tabControl1.SelectedTab = frm.tabPage2;
+                frm.btnOpenFolder.PerformClick();
+                for (int i = 0; i < 50 && !File.Exists(args); i++)
+                {
+                    System.Threading.Thread.Sleep(100);
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+            }
+            Assert.Contains(Path.Combine(dir, "out"), File.ReadAllText(args));
         }
 
         [Fact]
