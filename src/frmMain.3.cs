@@ -563,7 +563,17 @@ namespace PDFToEXEConverter
                         else
                         {
                             basedir = dir;
+
+                            // Keep Folder Structure puts the document's folder, relative to the
+                            // folder it was added with, under the output folder.
+                            string rootfolder = ((DataRowView)dgFiles.Rows[i].DataBoundItem)["rootfolder"].ToString();
+                            if (keepFolderStructureToolStripMenuItem.Checked && rootfolder != string.Empty)
+                            {
+                                basedir = Path.Combine(dir, Path.GetDirectoryName(fp.Substring(rootfolder.Length)).TrimStart('\\', '/'));
+                            }
                         }
+
+                        Directory.CreateDirectory(basedir);
 
 
                         // [FILENAME] is replaced by the source name without its extension. For

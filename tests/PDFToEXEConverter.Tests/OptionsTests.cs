@@ -202,6 +202,26 @@ namespace PDFToEXEConverter.Tests
                 Environment.SetEnvironmentVariable("PATH", path);
             }
             Assert.Contains(Path.Combine(dir, "out"), File.ReadAllText(args));
+            TestEnv.Console(() => frm.tsbConvertToEXE.PerformClick());
+            Assert.True(Directory.Exists(Path.Combine(dir, "out")));
+        }
+
+        [Fact]
+        public void KeepFolderStructurePutsSubfoldersUnderTheOutputFolder()
+        {
+            string docs = Path.Combine(dir, "docs");
+            Directory.CreateDirectory(Path.Combine(docs, "sub"));
+            TestEnv.MakePdf(Path.Combine(docs, "a.pdf"), 1, "A");
+            TestEnv.MakePdf(Path.Combine(docs, "sub", "b.pdf"), 1, "B");
+            string outA = Path.Combine(dir, "outA");
+            frm = TestEnv.StartMain(docs);
+            OutputFolderHelper.SaveOutputFolder(outA);
+            frm.cmbOutputDir.SelectedIndex = 4;
+            frm.keepFolderStructureToolStripMenuItem.Checked = true;
+
+            TestEnv.Console(() => frm.tsbConvertToEXE.PerformClick());
+
+            Assert.Equal(new string[] { Path.Combine(outA, "sub") }, Directory.GetDirectories(outA));
         }
 
         [Fact]
