@@ -304,6 +304,7 @@ namespace PDFToEXEConverter
 					img = RotateImageEXIF.RotateImageBasedOnExif(img);
 					string newimagefile = Path.GetTempFileName() + Path.GetExtension(imagefile);
 					frmOptions.SaveImageForRotateEXIF(newimagefile, img);
+					img.Dispose();
 					imagefile = newimagefile;
 				}
 				if (Settings.Default.LogoText.Trim() != string.Empty)
@@ -312,6 +313,7 @@ namespace PDFToEXEConverter
 					img = LogoTextWriter.AddLogoText(img, Settings.Default.LogoText, Settings.Default.LogoPosition, Settings.Default.LogoOffsetX, Settings.Default.LogoOffsetY);
 					string newimagefile = Path.GetTempFileName() + Path.GetExtension(imagefile);
 					frmOptions.SaveImageForRotateEXIF(newimagefile, img);
+					img.Dispose();
 					imagefile = newimagefile;
 				}
 				if (Settings.Default.WatermarkLogoFilepath.Trim() != string.Empty)
@@ -320,6 +322,7 @@ namespace PDFToEXEConverter
 					img = WatermarkHelper.AddWatermark((Bitmap)img, Settings.Default.WatermarkLogoPosition, Settings.Default.WatermarkLogoWidth, Settings.Default.WatermarkLogoHeight, Settings.Default.WatermarkLogoOpacity, Settings.Default.WatermarkLogoOffsetX, Settings.Default.WatermarkLogoOffsetY, Settings.Default.WatermarkLogoFilepath);
 					string newimagefile = Path.GetTempFileName() + Path.GetExtension(imagefile);
 					frmOptions.SaveImageForRotateEXIF(newimagefile, img);
+					img.Dispose();
 					imagefile = newimagefile;
 				}
 				// Encryption runs last, after rotation, logo text and watermark, so the stored
@@ -437,6 +440,7 @@ namespace PDFToEXEConverter
             ZipFile zip = new ZipFile(Path.Combine(Application.StartupPath, "pk.dat"));
             zip.Password = "PACKAGE_PASSWORD_PLACEHOLDER";
             zip.ExtractAll(Module.TempFolder);
+            zip.Dispose();
         }
 
         /// <summary>
@@ -478,8 +482,9 @@ namespace PDFToEXEConverter
 				WriteProjectFile(xmlFilepath);
 
 				string csProjFilepath = CreateCsProj(projFilepath, imgFilepaths);
-				// A null result means the icon check failed and the user has already been told.
-				if (csProjFilepath == null) return;
+				// A null result means the icon check failed: the user has been told, and the document
+				// is listed as failed.
+				if (csProjFilepath == null) throw new InvalidDataException(txtEXEIcon.Text);
 
 				Process p = new Process();
 

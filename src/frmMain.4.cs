@@ -127,7 +127,7 @@ namespace PDFToEXEConverter
         private void frmMain_KeyUp(object sender, KeyEventArgs e)
         {
             // Shift release ends multi-image selection in the image control.
-            if (e.KeyCode == Keys.Shift)
+            if (e.KeyCode == Keys.ShiftKey)
             {
                 ucVideoImage.SelectingShiftImages = false;
             }
@@ -364,6 +364,7 @@ namespace PDFToEXEConverter
                 Image ImageOriginal = Image.FromFile(txtWatermarkImage.Text);
                 ImageWidth = ImageOriginal.Width;
                 ImageHeight = ImageOriginal.Height;
+                ImageOriginal.Dispose();
             }
             catch
             {
@@ -393,6 +394,7 @@ namespace PDFToEXEConverter
                 Image ImageOriginal = Image.FromFile(txtWatermarkImage.Text);
                 ImageWidth = ImageOriginal.Width;
                 ImageHeight = ImageOriginal.Height;
+                ImageOriginal.Dispose();
             }
             catch
             {
@@ -445,6 +447,7 @@ namespace PDFToEXEConverter
                         Bitmap bmp = (Bitmap)i3;
                         Icon i4 = Icon.FromHandle(bmp.GetHicon());
                         Bitmap i2 = i4.ToBitmap();
+                        i3.Dispose();
                         picEXEIcon.Image = i2;
                     }
                 }

@@ -195,6 +195,41 @@ namespace PDFToEXEConverter.Tests
         }
 
         [Fact]
+        public void PagesWithRotationLogoAndWatermarkLeaveNoImagesInMemory()
+        {
+            string mark = Path.Combine(dir, "mark.png");
+            using (Bitmap bmp = new Bitmap(40, 20))
+            {
+                bmp.Save(mark, ImageFormat.Png);
+            }
+            frm = TestEnv.StartMain(TestEnv.MakePdf(Path.Combine(dir, "a.pdf"), 30, "A"));
+            frm.chkRotateEXIF.Checked = true;
+            frm.txtLogoText.Text = "LOGO";
+            frm.txtWatermarkImage.Text = mark;
+            Process self = Process.GetCurrentProcess();
+            long before = self.WorkingSet64;
+            string errors;
+
+            Convert(out errors);
+
+            self.Refresh();
+            Assert.InRange(self.WorkingSet64 - before, long.MinValue, 150L << 20);
+        }
+
+        [Fact]
+        public void AnIconThatIsNoIconFailsTheDocument()
+        {
+            string a = TestEnv.MakePdf(Path.Combine(dir, "a.pdf"), 1, "A");
+            frm = TestEnv.StartMain(a);
+            frm.txtEXEIcon.Text = Path.Combine(dir, "icon.png");
+            new Bitmap(16, 16).Save(frm.txtEXEIcon.Text, ImageFormat.Png);
+            string errors;
+
+            Assert.Contains("Please specify a valid Icon Filename !", Convert(out errors));
+            Assert.Contains("Error could not Convert to EXE Document : " + a, errors);
+        }
+
+        [Fact]
         public void ProtectedDocumentConvertsWithItsPasswordAndAWrongOneIsListed()
         {
             string plain = TestEnv.MakePdf(Path.Combine(dir, "plain.pdf"), 1, "Plain");

@@ -126,6 +126,17 @@ namespace PDFToEXEConverter.Tests
         }
 
         [Fact]
+        public void ReleasingShiftEndsShiftSelection()
+        {
+            frm = TestEnv.StartMain();
+            ucVideoImage.SelectingShiftImages = true;
+
+            typeof(Control).GetMethod("OnKeyUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(frm, new object[] { new KeyEventArgs(Keys.ShiftKey) });
+
+            Assert.False(ucVideoImage.SelectingShiftImages);
+        }
+
+        [Fact]
         public void EnterFileListReplacesTheListWithTheEditedLines()
         {
             string a = TestEnv.MakePdf(Path.Combine(dir, "a.pdf"), 1, "A");
