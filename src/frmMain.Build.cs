@@ -76,7 +76,7 @@ namespace PDFToEXEConverter
 			Settings.Default.StayDuration = nudStayDuration.Value;
 			Settings.Default.ImageTransition = cmbImageTransition.SelectedIndex;
 
-			Settings.Default.LoopBackgroundMusic = chkLookBackgroundMusic.Checked;
+			Settings.Default.LoopBackgroundMusic = chkLoopBackgroundMusic.Checked;
 			Settings.Default.BackgroundMusic = cmbBackgroundMusic.Text;
 
 			Settings.Default.ImageAlign = cmbImageAlign.SelectedIndex;
@@ -240,7 +240,7 @@ namespace PDFToEXEConverter
 			}
 		}
 
-		private void seelctNoneToolStripMenuItem_Click(object sender, EventArgs e)
+		private void selectNoneToolStripMenuItem_Click(object sender, EventArgs e)
 		{
 			for (int i = 0; i < dgFiles.Rows.Count; i++)
 			{

@@ -175,7 +175,7 @@ namespace PDFToEXEConverter
 
             Properties.Settings.Default.StayDuration = nudStayDuration.Value;
             Properties.Settings.Default.ImageTransition = cmbImageTransition.SelectedIndex;
-            Properties.Settings.Default.LoopBackgroundMusic = chkLookBackgroundMusic.Checked;
+            Properties.Settings.Default.LoopBackgroundMusic = chkLoopBackgroundMusic.Checked;
             Properties.Settings.Default.BackgroundMusic = cmbBackgroundMusic.Text;
             Properties.Settings.Default.ImageAlign = cmbImageAlign.SelectedIndex;
             Properties.Settings.Default.SizeMode = cmbSizeMode.SelectedIndex;
@@ -669,7 +669,7 @@ namespace PDFToEXEConverter
                 frmProgress.Instance.lblOutputFile.Text = Path.GetFileName(e.UserState.ToString());
                 // Shows the position of the file now starting. For example, with Value 2 and
                 // Maximum 5 the label reads "3 / 5".
-                frmProgress.Instance.lblJoinNumber.Text = (frmProgress.Instance.progressBar1.Value + 1).ToString() + " / " + frmProgress.Instance.progressBar1.Maximum.ToString();
+                frmProgress.Instance.lblFileNumber.Text = (frmProgress.Instance.progressBar1.Value + 1).ToString() + " / " + frmProgress.Instance.progressBar1.Maximum.ToString();
             }
             else if (e.ProgressPercentage == -2)
             {

@@ -71,7 +71,7 @@ namespace PDFToEXEConverter
         {
 
         }
-        private void chkLookBackgroundMusic_CheckedChanged(object sender, EventArgs e)
+        private void chkLoopBackgroundMusic_CheckedChanged(object sender, EventArgs e)
         {
 
         }
@@ -216,13 +216,13 @@ namespace PDFToEXEConverter
         {
             txtAskForPassword.UseSystemPasswordChar = !chkShowPassword.Checked;
         }
-        private void rd1_Click(object sender, EventArgs e)
+        private void rdLogoPosition_Click(object sender, EventArgs e)
         {
-            RadioButton rd1 = (RadioButton)sender;
+            RadioButton rb = (RadioButton)sender;
             // Each position radio button carries its position number in Tag; Tag must hold an
             // integer string or int.Parse throws.
-            Settings.Default.LogoPosition = int.Parse(rd1.Tag.ToString());
-            rd1.Checked = true;
+            Settings.Default.LogoPosition = int.Parse(rb.Tag.ToString());
+            rb.Checked = true;
             UpdateLogoText();
         }
         private void btnLogoFont_Click(object sender, EventArgs e)
@@ -321,11 +321,11 @@ namespace PDFToEXEConverter
             }
             picWatermark.Image = bmp;
         }
-        private void radioButton17_Click(object sender, EventArgs e)
+        private void rdWatermarkPosition_Click(object sender, EventArgs e)
         {
-            RadioButton rd1 = (RadioButton)sender;
-            Settings.Default.WatermarkLogoPosition = int.Parse(rd1.Tag.ToString());
-            rd1.Checked = true;
+            RadioButton rb = (RadioButton)sender;
+            Settings.Default.WatermarkLogoPosition = int.Parse(rb.Tag.ToString());
+            rb.Checked = true;
             UpdateLogoWatermark();
         }
         private void tbWatermarkOpacity_Scroll(object sender, EventArgs e)
@@ -722,18 +722,18 @@ namespace PDFToEXEConverter
             nudLogoOffsetX.Value = 0;
             nudLogoOffsetY.Value = 0;
             picLogo.Image = null;
-            rd1.Checked = false;
-            radioButton1.Checked = false;
-            radioButton2.Checked = false;
-            radioButton3.Checked = false;
-            radioButton4.Checked = false;
-            radioButton5.Checked = false;
-            radioButton6.Checked = false;
-            radioButton7.Checked = false;
-            // radioButton8 and radioButton9 are the default positions for the logo and the
-            // watermark after a reset.
-            radioButton8.Checked = true;
-            Settings.Default.LogoPosition = int.Parse(radioButton8.Tag.ToString());
+            rdLogoTopLeft.Checked = false;
+            rdLogoTopCenter.Checked = false;
+            rdLogoTopRight.Checked = false;
+            rdLogoMiddleLeft.Checked = false;
+            rdLogoMiddleCenter.Checked = false;
+            rdLogoMiddleRight.Checked = false;
+            rdLogoBottomLeft.Checked = false;
+            rdLogoBottomCenter.Checked = false;
+            // rdLogoBottomRight and rdWatermarkBottomRight are the default positions for the logo
+            // and the watermark after a reset.
+            rdLogoBottomRight.Checked = true;
+            Settings.Default.LogoPosition = int.Parse(rdLogoBottomRight.Tag.ToString());
             nudWatermarkOffsetX.Value = 0;
             nudWatermarkOffsetY.Value = 0;
             nudWatermarkOpacity.Value = 100;
@@ -746,16 +746,16 @@ namespace PDFToEXEConverter
             nudWatermarkWidth.Value = 1;
             nudWatermarkHeight.Value = 1;
             txtWatermarkImage.Text = "";
-            radioButton9.Checked = true;
-            Settings.Default.WatermarkLogoPosition = int.Parse(radioButton9.Tag.ToString());
-            radioButton10.Checked = false;
-            radioButton11.Checked = false;
-            radioButton12.Checked = false;
-            radioButton13.Checked = false;
-            radioButton14.Checked = false;
-            radioButton15.Checked = false;
-            radioButton16.Checked = false;
-            radioButton17.Checked = false;
+            rdWatermarkBottomRight.Checked = true;
+            Settings.Default.WatermarkLogoPosition = int.Parse(rdWatermarkBottomRight.Tag.ToString());
+            rdWatermarkBottomCenter.Checked = false;
+            rdWatermarkBottomLeft.Checked = false;
+            rdWatermarkMiddleRight.Checked = false;
+            rdWatermarkMiddleCenter.Checked = false;
+            rdWatermarkMiddleLeft.Checked = false;
+            rdWatermarkTopRight.Checked = false;
+            rdWatermarkTopCenter.Checked = false;
+            rdWatermarkTopLeft.Checked = false;
             txtEXEFilename.Text = "[FILENAME]";
             cmbBackgroundMusic.Text = "";
             cmbVolume.Text = "";

@@ -207,7 +207,7 @@ namespace PDFToEXEConverter
                 // transitions above changes which effect a saved setting selects.
                 this.cmbImageTransition.SelectedIndex = Properties.Settings.Default.ImageTransition;
 
-                this.chkLookBackgroundMusic.Checked = Properties.Settings.Default.LoopBackgroundMusic;
+                this.chkLoopBackgroundMusic.Checked = Properties.Settings.Default.LoopBackgroundMusic;
                 this.cmbBackgroundMusic.Text = Properties.Settings.Default.BackgroundMusic;
 
                 // fill all last used background music
@@ -806,7 +806,7 @@ namespace PDFToEXEConverter
             Process.Start(Module.HelpURL);
         }
 
-        private void pleaseDonateToolStripMenuItem1_Click(object sender, EventArgs e)
+        private void pleaseDonateToolStripMenuItem_Click(object sender, EventArgs e)
         {
             Process.Start("http://vendor.example/donate.php");
         }

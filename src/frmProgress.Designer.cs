@@ -8,7 +8,7 @@ namespace PDFToEXEConverter
         private void InitializeComponent()
         {
             this.lblOutputFile = new Label();
-            this.lblJoinNumber = new Label();
+            this.lblFileNumber = new Label();
             this.lblTime = new Label();
             this.progressBar1 = new ProgressBar();
             this.btnPause = new Button();
@@ -18,9 +18,9 @@ namespace PDFToEXEConverter
             this.lblOutputFile.AutoEllipsis = true;
             this.lblOutputFile.Location = new Point(12, 12);
             this.lblOutputFile.Size = new Size(300, 20);
-            this.lblJoinNumber.Location = new Point(320, 12);
-            this.lblJoinNumber.Size = new Size(80, 20);
-            this.lblJoinNumber.TextAlign = ContentAlignment.TopRight;
+            this.lblFileNumber.Location = new Point(320, 12);
+            this.lblFileNumber.Size = new Size(80, 20);
+            this.lblFileNumber.TextAlign = ContentAlignment.TopRight;
             this.progressBar1.Location = new Point(12, 36);
             this.progressBar1.Size = new Size(388, 23);
             this.lblTime.AutoSize = true;
@@ -37,7 +37,7 @@ namespace PDFToEXEConverter
             this.timTime.Interval = 1000;
             this.timTime.Tick += new System.EventHandler(this.timTime_Tick);
             this.ClientSize = new Size(412, 104);
-            this.Controls.AddRange(new Control[] { this.lblOutputFile, this.lblJoinNumber, this.progressBar1, this.lblTime, this.btnPause, this.btnStop });
+            this.Controls.AddRange(new Control[] { this.lblOutputFile, this.lblFileNumber, this.progressBar1, this.lblTime, this.btnPause, this.btnStop });
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
@@ -48,7 +48,7 @@ namespace PDFToEXEConverter
         }
 
         public Label lblOutputFile;
-        public Label lblJoinNumber;
+        public Label lblFileNumber;
         private Label lblTime;
         public ProgressBar progressBar1;
         internal Button btnPause;

@@ -145,7 +145,7 @@ namespace PDFToEXEConverter.Tests
             frm.txtWindowTitle.Text = "Say \"hi\" <b> & 'bye'";
             frm.btnSplashScreenFontColor.BackColor = Color.FromArgb(5, 128, 255);
             List<string> numbers = new List<string>();
-            frm.bwConvertToEXE.ProgressChanged += delegate { numbers.Add(frmProgress.Instance.lblJoinNumber.Text); };
+            frm.bwConvertToEXE.ProgressChanged += delegate { numbers.Add(frmProgress.Instance.lblFileNumber.Text); };
             int since = Module.GeneratedTemporaryFiles.Count;
             string errors;
 

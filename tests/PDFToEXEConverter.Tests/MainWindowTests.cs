@@ -117,7 +117,7 @@ namespace PDFToEXEConverter.Tests
 
             frm.selectAllToolStripMenuItem.PerformClick();
             Assert.Equal(3, frm.dgFiles.SelectedRows.Count);
-            frm.seelctNoneToolStripMenuItem.PerformClick();
+            frm.selectNoneToolStripMenuItem.PerformClick();
             Assert.Equal(0, frm.dgFiles.SelectedRows.Count);
             frm.dgFiles.Rows[0].Selected = true;
             frm.invertSelectionToolStripMenuItem.PerformClick();

@@ -69,7 +69,7 @@ namespace PDFToEXEConverter.Tests
             frm.txtLogoText.Text = "LOGO";
             Assert.Equal(new Point(2, 2), TestEnv.DrawnThird((Bitmap)frm.picLogo.Image));
 
-            frm.rd1.PerformClick();
+            frm.rdLogoTopLeft.PerformClick();
 
             Assert.Equal(0, Settings.Default.LogoPosition);
             Assert.Equal(new Point(0, 0), TestEnv.DrawnThird((Bitmap)frm.picLogo.Image));
@@ -118,7 +118,7 @@ namespace PDFToEXEConverter.Tests
             frm.txtEXEFilename.Text = "x";
             frm.chkAskForPassword.Checked = true;
             frm.chkAllowPrint.Checked = false;
-            frm.rd1.PerformClick();
+            frm.rdLogoTopLeft.PerformClick();
             frm.nudWatermarkOpacity.Value = 10;
             Settings.Default.BackgroundColor = frm.btnBackgroundColor.BackColor = Color.Red;
 
@@ -128,8 +128,8 @@ namespace PDFToEXEConverter.Tests
             Assert.Equal("[FILENAME]", frm.txtEXEFilename.Text);
             Assert.False(frm.chkAskForPassword.Checked);
             Assert.True(frm.chkAllowPrint.Checked);
-            Assert.True(frm.radioButton8.Checked && !frm.rd1.Checked);
-            Assert.True(frm.radioButton9.Checked);
+            Assert.True(frm.rdLogoBottomRight.Checked && !frm.rdLogoTopLeft.Checked);
+            Assert.True(frm.rdWatermarkBottomRight.Checked);
             Assert.Equal(8, Settings.Default.LogoPosition);
             Assert.Equal(100, frm.tbWatermarkOpacity.Value);
             Assert.Equal(Color.Black.ToArgb(), frm.btnBackgroundColor.BackColor.ToArgb());
