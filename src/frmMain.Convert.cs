@@ -43,14 +43,14 @@ namespace PDFToEXEConverter
             // encrypted limit only matches the project whose GUID attribute it was written with.
             string GUID = System.Guid.NewGuid().ToString();
             
-            string MentionExceptionString = "";
+            string MaxViewTimesString = "";
             string MaxPrintTimesString = "";
             string MaxReadingString = "";
 
             if (Properties.Settings.Default.MaxViewTimes == true)
             {
                 // Payload before encryption is "GUID|||count", e.g. "<guid>|||5" for five views.
-                MentionExceptionString = EncryptHelper.EncryptString(GUID + "|||" + Properties.Settings.Default.MaxViewTimesValue.ToString(), "LIMITS_KEY_PLACEHOLDER");
+                MaxViewTimesString = EncryptHelper.EncryptString(GUID + "|||" + Properties.Settings.Default.MaxViewTimesValue.ToString(), "LIMITS_KEY_PLACEHOLDER");
             }
 
             if (Properties.Settings.Default.MaxPrintTimes == true)
@@ -135,7 +135,7 @@ namespace PDFToEXEConverter
             // BackgroundColor is a Win32 COLORREF integer. Splash colors are "RRR-GGG-BBB" with
             // three padded digits each, e.g. (5,128,255) gives "005-128-255". ProhibitCopyScreen
             // receives AllowCopyScreen, which SaveVariables stores as the inverse of its checkbox.
-            project += "<Misc StayOnSlide=\"" + Properties.Settings.Default.StayDuration.ToString("#0.00").Replace(",", ".") + "\" EffectDuration=\"" + EFFECT.ToString("#0.00").Replace(",", ".") + "\" ImageTransition=\"" + Properties.Settings.Default.ImageTransition.ToString() + "\" BackgroundMusic=\"" + Module.XmlEncode(BGMUSIC) + "\" BackgroundMusicVolume=\"" + Properties.Settings.Default.BackgroundMusicVolume + "\" BackgroundMusicLoop=\"" + Properties.Settings.Default.LoopBackgroundMusic + "\" SizeMode=\"" + Properties.Settings.Default.SizeMode + "\" ImageAlign=\"" + Properties.Settings.Default.ImageAlign + "\" BackgroundColor=\"" + ColorTranslator.ToWin32(Properties.Settings.Default.BackgroundColor) + "\" RotateEXIF=\"" + Properties.Settings.Default.RotateImageEXIF + "\" LoopSlideshow=\"" + chkLoopSlideshow.Checked + "\" ShowFullScreen=\"" + chkShowFullScreen.Checked + "\" EncryptImages=\"" + chkEncryptImages.Checked + "\" AskForPassword=\"" + chkAskForPassword.Checked + "\" AskForPasswordValue=\"" + Module.XmlEncode(Properties.Settings.Default.AskForPasswordValue) + "\" ProhibitCopyScreen=\"" + Properties.Settings.Default.AllowCopyScreen + "\" ExtendSlideshow=\"" + chkExtendVideoAudio.Checked + "\" GUID=\"" + GUID + "\" MaxViewTimes=\"" + Module.XmlEncode(MentionExceptionString) + "\" MaxPrintTimes=\"" + Module.XmlEncode(MaxPrintTimesString) + "\" MaxViewTime=\"" + Module.XmlEncode(MaxReadingString) + "\" ExpireAfter=\"" + Module.XmlEncode(ExpireAfterTimeString) + "\" ViewDateFrom=\"" + Module.XmlEncode(ViewDateFrom) + "\" ViewDateTo=\"" + Module.XmlEncode(ViewDateTo) + "\" ViewTimeFrom=\"" + Module.XmlEncode(ViewTimeFrom) + "\" ViewTimeTo=\"" + Module.XmlEncode(ViewTimeTo) + "\" ViewUserNames=\"" + Module.XmlEncode(Usernames) + "\" ViewDomainNames=\"" + Module.XmlEncode(Domainnames) + "\" ViewComputerNames=\"" + Module.XmlEncode(ComputerNames) + "\" ViewMachineSignatures=\"" + Module.XmlEncode(Signatures) + "\" MessageOnStart=\"" + Module.XmlEncode(Properties.Settings.Default.MessageOnStart)+ "\" MessageOnExit=\"" + Module.XmlEncode(Properties.Settings.Default.MessageOnExit)+ "\" AboutBoxText=\"" + Module.XmlEncode(Properties.Settings.Default.AboutBoxText) + "\" WindowTitle=\"" + Module.XmlEncode(Properties.Settings.Default.WindowTitle)+"\" HasSplashScreen=\"" + Properties.Settings.Default.ShowSplashScreen +"\" SplashScreenText=\"" +Module.XmlEncode(Properties.Settings.Default.SplashScreenText)+"\" SplashScreenTextColor=\"" + Properties.Settings.Default.SplashScreenTextColor.R.ToString("D3") + "-" + Properties.Settings.Default.SplashScreenTextColor.G.ToString("D3") + "-" + Properties.Settings.Default.SplashScreenTextColor.B.ToString("D3") + "\" SplashScreenBackColor=\"" + Properties.Settings.Default.SplashScreenBackColor.R.ToString("D3") + "-" + Properties.Settings.Default.SplashScreenBackColor.G.ToString("D3") + "-" + Properties.Settings.Default.SplashScreenBackColor.B.ToString("D3") + "\" AllowDrawing=\"" + Properties.Settings.Default.AllowDrawing + "\" AllowExportImages=\"" + Properties.Settings.Default.AllowExportImages + "\" AllowPrinting=\"" + Properties.Settings.Default.AllowPrinting + "\" AllowSaveImage=\"" + Properties.Settings.Default.AllowSaveImage + "\" AllowViewDocumentProperties=\"" + Properties.Settings.Default.AllowViewDocumentProperties + "\" AllowFullscreen=\"" + Properties.Settings.Default.AllowFullscreen + "\" />";
+            project += "<Misc StayOnSlide=\"" + Properties.Settings.Default.StayDuration.ToString("#0.00").Replace(",", ".") + "\" EffectDuration=\"" + EFFECT.ToString("#0.00").Replace(",", ".") + "\" ImageTransition=\"" + Properties.Settings.Default.ImageTransition.ToString() + "\" BackgroundMusic=\"" + Module.XmlEncode(BGMUSIC) + "\" BackgroundMusicVolume=\"" + Properties.Settings.Default.BackgroundMusicVolume + "\" BackgroundMusicLoop=\"" + Properties.Settings.Default.LoopBackgroundMusic + "\" SizeMode=\"" + Properties.Settings.Default.SizeMode + "\" ImageAlign=\"" + Properties.Settings.Default.ImageAlign + "\" BackgroundColor=\"" + ColorTranslator.ToWin32(Properties.Settings.Default.BackgroundColor) + "\" RotateEXIF=\"" + Properties.Settings.Default.RotateImageEXIF + "\" LoopSlideshow=\"" + chkLoopSlideshow.Checked + "\" ShowFullScreen=\"" + chkShowFullScreen.Checked + "\" EncryptImages=\"" + chkEncryptImages.Checked + "\" AskForPassword=\"" + chkAskForPassword.Checked + "\" AskForPasswordValue=\"" + Module.XmlEncode(Properties.Settings.Default.AskForPasswordValue) + "\" ProhibitCopyScreen=\"" + Properties.Settings.Default.AllowCopyScreen + "\" ExtendSlideshow=\"" + chkExtendVideoAudio.Checked + "\" GUID=\"" + GUID + "\" MaxViewTimes=\"" + Module.XmlEncode(MaxViewTimesString) + "\" MaxPrintTimes=\"" + Module.XmlEncode(MaxPrintTimesString) + "\" MaxViewTime=\"" + Module.XmlEncode(MaxReadingString) + "\" ExpireAfter=\"" + Module.XmlEncode(ExpireAfterTimeString) + "\" ViewDateFrom=\"" + Module.XmlEncode(ViewDateFrom) + "\" ViewDateTo=\"" + Module.XmlEncode(ViewDateTo) + "\" ViewTimeFrom=\"" + Module.XmlEncode(ViewTimeFrom) + "\" ViewTimeTo=\"" + Module.XmlEncode(ViewTimeTo) + "\" ViewUserNames=\"" + Module.XmlEncode(Usernames) + "\" ViewDomainNames=\"" + Module.XmlEncode(Domainnames) + "\" ViewComputerNames=\"" + Module.XmlEncode(ComputerNames) + "\" ViewMachineSignatures=\"" + Module.XmlEncode(Signatures) + "\" MessageOnStart=\"" + Module.XmlEncode(Properties.Settings.Default.MessageOnStart)+ "\" MessageOnExit=\"" + Module.XmlEncode(Properties.Settings.Default.MessageOnExit)+ "\" AboutBoxText=\"" + Module.XmlEncode(Properties.Settings.Default.AboutBoxText) + "\" WindowTitle=\"" + Module.XmlEncode(Properties.Settings.Default.WindowTitle)+"\" HasSplashScreen=\"" + Properties.Settings.Default.ShowSplashScreen +"\" SplashScreenText=\"" +Module.XmlEncode(Properties.Settings.Default.SplashScreenText)+"\" SplashScreenTextColor=\"" + Properties.Settings.Default.SplashScreenTextColor.R.ToString("D3") + "-" + Properties.Settings.Default.SplashScreenTextColor.G.ToString("D3") + "-" + Properties.Settings.Default.SplashScreenTextColor.B.ToString("D3") + "\" SplashScreenBackColor=\"" + Properties.Settings.Default.SplashScreenBackColor.R.ToString("D3") + "-" + Properties.Settings.Default.SplashScreenBackColor.G.ToString("D3") + "-" + Properties.Settings.Default.SplashScreenBackColor.B.ToString("D3") + "\" AllowDrawing=\"" + Properties.Settings.Default.AllowDrawing + "\" AllowExportImages=\"" + Properties.Settings.Default.AllowExportImages + "\" AllowPrinting=\"" + Properties.Settings.Default.AllowPrinting + "\" AllowSaveImage=\"" + Properties.Settings.Default.AllowSaveImage + "\" AllowViewDocumentProperties=\"" + Properties.Settings.Default.AllowViewDocumentProperties + "\" AllowFullscreen=\"" + Properties.Settings.Default.AllowFullscreen + "\" />";
             project += "<DocProperties>";
             // dictMetadata holds the metadata of the most recently extracted PDF, so this must run
             // after that file's extraction.
@@ -275,15 +275,13 @@ namespace PDFToEXEConverter
 
             Properties.Settings.Default.EXEFilename = txtEXEFilename.Text;
 
-            string A = txtAskForPassword.Text;
+            string password = txtAskForPassword.Text;
             
             // A non-empty password is stored encrypted. An empty box clears the stored value, so
             // no password is written into the project.
-            if (A != String.Empty)
+            if (password != String.Empty)
             {
-                string B = EncryptHelper.EncryptString(A, "RESTRICTIONS_KEY_PLACEHOLDER");
-
-                Properties.Settings.Default.AskForPasswordValue = B;
+                Properties.Settings.Default.AskForPasswordValue = EncryptHelper.EncryptString(password, "RESTRICTIONS_KEY_PLACEHOLDER");
             }
             else
             {
@@ -429,10 +427,10 @@ namespace PDFToEXEConverter
                     {
                         if (!Module.IsCommandLine)
                         {
-                            frmMessage ffr = new frmMessage();
-                            ffr.lblMsg.Text = TranslateHelper.Translate("Operation completed with Errors !");
-                            ffr.txtMsg.Text = Err;
-                            ffr.ShowDialog(this);
+                            frmMessage frmErrors = new frmMessage();
+                            frmErrors.lblMsg.Text = TranslateHelper.Translate("Operation completed with Errors !");
+                            frmErrors.txtMsg.Text = Err;
+                            frmErrors.ShowDialog(this);
                         }
                         else
                         {
@@ -453,12 +451,12 @@ namespace PDFToEXEConverter
                         if (chkEmailSlideshow.Checked)
                         {
 
-                            frmMailMessage fr2 = new frmMailMessage();
+                            frmMailMessage frmMail = new frmMailMessage();
 
-                            if (fr2.ShowDialog(this) == DialogResult.OK)
+                            if (frmMail.ShowDialog(this) == DialogResult.OK)
                             {
                                 // Only FirstOutputDocument is attached to the message.
-                                MailMessage.SendEmailMessage(FirstOutputDocument, fr2.txtFrom.Text, fr2.txtTo.Text, fr2.txtBody.Text, fr2.txtSubject.Text);
+                                MailMessage.SendEmailMessage(FirstOutputDocument, frmMail.txtFrom.Text, frmMail.txtTo.Text, frmMail.txtBody.Text, frmMail.txtSubject.Text);
                             }
 
                         }
@@ -555,9 +553,9 @@ namespace PDFToEXEConverter
                             // Strips the translated "Subfolder : " prefix and puts the rest under
                             // the source file's folder. For example, "Subfolder : out" with
                             // C:\docs\a.pdf gives C:\docs\out.
-                            int indOfFileName = (TranslateHelper.Translate("Subfolder") + " : ").Length;
+                            int prefixLength = (TranslateHelper.Translate("Subfolder") + " : ").Length;
 
-                            string sdir = dir.Substring(indOfFileName);
+                            string sdir = dir.Substring(prefixLength);
                             basedir = Path.GetDirectoryName(fp) + "\\" + sdir;
                         }
                         else
@@ -599,12 +597,6 @@ namespace PDFToEXEConverter
                         // dictMetadata.
                         dictMetadata = pdfie.dictMetadata;
 
-                        string metadatastring = "";
-                        foreach (KeyValuePair<string, string> kvp in dictMetadata)
-                        {
-                            metadatastring += kvp.Key.ToString() + " - " + kvp.Value.ToString() + "\r\n";
-                        }
-
                         OUTPUTFP = Path.Combine(basedir, filename);
 
 
@@ -633,7 +625,7 @@ namespace PDFToEXEConverter
 
 
                     }
-                    catch (Exception ex)
+                    catch
                     {
                         // The message needs only the row's path, so any exception in this file's
                         // steps gives the same entry and the batch continues.
