@@ -84,19 +84,19 @@ namespace PDFToEXEConverter
 
             // The current music path is moved to the top of the recent list without duplicates. Up
             // to 10 entries are saved, joined with "|||".
-            int lmi = -1;
+            int musicIndex = -1;
             for (int i = 0; i < cmbBackgroundMusic.Items.Count; i++)
             {
                 if (Settings.Default.BackgroundMusic == cmbBackgroundMusic.Items[i].ToString())
                 {
-                    lmi = i;
+                    musicIndex = i;
                     break;
                 }
             }
 
-            if (lmi != -1)
+            if (musicIndex != -1)
             {
-                cmbBackgroundMusic.Items.RemoveAt(lmi);
+                cmbBackgroundMusic.Items.RemoveAt(musicIndex);
             }
             cmbBackgroundMusic.Items.Insert(0, Settings.Default.BackgroundMusic);
             
@@ -123,13 +123,12 @@ namespace PDFToEXEConverter
 			// flag.
 			Settings.Default.ShowAskForPassword = !txtAskForPassword.UseSystemPasswordChar;
 			Settings.Default.AskForPassword = chkAskForPassword.Checked;
-			string s_temp = txtAskForPassword.Text;
+			string password = txtAskForPassword.Text;
 			// The password is stored only in encrypted form, and an empty box clears the stored
 			// value.
-			if (s_temp != string.Empty)
+			if (password != string.Empty)
 			{
-				string strEncryptedText = EncryptHelper.EncryptString(s_temp, "RESTRICTIONS_KEY_PLACEHOLDER");
-                Settings.Default.AskForPasswordValue = strEncryptedText;
+                Settings.Default.AskForPasswordValue = EncryptHelper.EncryptString(password, "RESTRICTIONS_KEY_PLACEHOLDER");
 			}
 			else
 			{
@@ -268,7 +267,6 @@ namespace PDFToEXEConverter
 				{ 
 					Icon i = new Icon(txtEXEIcon.Text);
 					i.Dispose();
-					i = null;
 					Module.DeleteFileInfo(Path.Combine(Module.TempFolder, "document.ico"));
 					File.Copy(txtEXEIcon.Text, Path.Combine(Module.TempFolder, "document.ico"));
 				}
@@ -341,9 +339,9 @@ namespace PDFToEXEConverter
 							// encrypts the whole content at once.
 							while (true)
 							{
-								long bufferLen = 32768L;
+								int bufferLen = 32768;
 								byte[] buffer = new byte[bufferLen];
-								int bytesRead = br.Read(buffer, 0, (int)bufferLen);
+								int bytesRead = br.Read(buffer, 0, bufferLen);
 								if (bytesRead <= 0) break;
 								memstrm.Write(buffer, 0, bytesRead);
 							}
@@ -383,9 +381,8 @@ namespace PDFToEXEConverter
 					{
 						volume = volume.Replace("%", "");
 						decimal p = decimal.Parse(volume.Replace(",", "."), new CultureInfo("en-US"));
-						decimal d = 100;
-						decimal f = p / d;
-						ffmpegParams += "volume=" + f.ToString().Replace(",", ".");
+						decimal factor = p / 100;
+						ffmpegParams += "volume=" + factor.ToString().Replace(",", ".");
 					}
 					else
 					{
@@ -536,7 +533,7 @@ namespace PDFToEXEConverter
 				string output_file = "";
 				string outputdir = Path.GetDirectoryName(exefilename);
 				string convert_output_file = Path.GetFileName(exefilename);
-				string cig_exe_name = convert_output_file;
+				string exe_name = convert_output_file;
 				// The build output is read from the debug folder of the temp project.
 				string srcexefile = Module.TempFolder + @"\bin\debug\EXESlideshow.exe";
 
@@ -560,17 +557,17 @@ namespace PDFToEXEConverter
 
 				if (chkZIPSlideshow.Checked)
 				{
-					string convert_output_file_nae = convert_output_file;
+					string zip_name = convert_output_file;
 					// A ".exe" name becomes ".zip". Both extensions have four characters, so
 					// subtracting ".zip".Length removes ".exe". For example, "show.exe" gives
 					// "show.zip".
-					if (convert_output_file_nae.ToLower().EndsWith(".exe"))
+					if (zip_name.ToLower().EndsWith(".exe"))
 					{
-						convert_output_file_nae = convert_output_file_nae.Substring(0, convert_output_file_nae.Length - ".zip".Length) + ".zip";
+						zip_name = zip_name.Substring(0, zip_name.Length - ".zip".Length) + ".zip";
 					}
-					if (!convert_output_file_nae.ToLower().EndsWith(".zip"))
+					if (!zip_name.ToLower().EndsWith(".zip"))
 					{
-						convert_output_file_nae += ".zip";
+						zip_name += ".zip";
 					}
 					// The EXE inside the archive is named after the output name with ".exe". For
 					// example, "show.zip" gives "show.exe" and "show" gives "show.exe".
@@ -578,17 +575,17 @@ namespace PDFToEXEConverter
 					{
 						if (convert_output_file.ToLower().EndsWith(".zip"))
 						{
-							cig_exe_name = convert_output_file.Substring(0, convert_output_file.Length - ".zip".Length) + ".exe";
+							exe_name = convert_output_file.Substring(0, convert_output_file.Length - ".zip".Length) + ".exe";
 
 						}
 						else
 						{
-							cig_exe_name += ".exe";
+							exe_name += ".exe";
 						}
 					}
 					// The built EXE is first copied into the temp folder under its final name, so
 					// the zip entry carries that name.
-					string tmpExePath = Path.Combine(Module.TempFolder, cig_exe_name);
+					string tmpExePath = Path.Combine(Module.TempFolder, exe_name);
 
 					if (File.Exists(tmpExePath))
 					{
@@ -597,7 +594,7 @@ namespace PDFToEXEConverter
 
 					File.Copy(srcexefile, tmpExePath, true);
 
-					output_file = Path.Combine(outputdir, convert_output_file_nae);
+					output_file = Path.Combine(outputdir, zip_name);
 
 					if (File.Exists(output_file))
 					{
@@ -614,15 +611,15 @@ namespace PDFToEXEConverter
 					{
 						if (convert_output_file.ToLower().EndsWith(".zip"))
 						{
-							cig_exe_name = convert_output_file.Substring(0, convert_output_file.Length - ".zip".Length) + ".exe";
+							exe_name = convert_output_file.Substring(0, convert_output_file.Length - ".zip".Length) + ".exe";
 
 						}
 						else
 						{
-							cig_exe_name = convert_output_file + ".exe";
+							exe_name = convert_output_file + ".exe";
 						}
 					}
-					output_file = Path.Combine(outputdir, cig_exe_name);
+					output_file = Path.Combine(outputdir, exe_name);
 
 					if (File.Exists(output_file))
 					{
