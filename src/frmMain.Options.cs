@@ -27,22 +27,21 @@ namespace PDFToEXEConverter
         {
             if (e.Data.GetDataPresent(DataFormats.FileDrop, false) == true)
             {
-                string[] ss = null;
-                ss = (string[])e.Data.GetData(DataFormats.FileDrop);
+                string[] paths = (string[])e.Data.GetData(DataFormats.FileDrop);
                 // Each dropped path may be a file or a folder; paths that are neither are ignored.
                 // The cursor is restored per path even if adding one fails.
-                for (int i = 0; i <= ss.Length - 1; i++)
+                for (int i = 0; i <= paths.Length - 1; i++)
                 {
                     try
                     {
                         Cursor = Cursors.WaitCursor;
-                        if (System.IO.File.Exists(ss[i]))
+                        if (System.IO.File.Exists(paths[i]))
                         {
-                            AddFile(ss[i]);
+                            AddFile(paths[i]);
                         }
-                        else if (System.IO.Directory.Exists(ss[i]))
+                        else if (System.IO.Directory.Exists(paths[i]))
                         {
-                            AddFolder(ss[i]);
+                            AddFolder(paths[i]);
                         }
                     }
                     finally
@@ -355,10 +354,9 @@ namespace PDFToEXEConverter
             // Width and height scale from the source image's pixel size: 50 percent of a 400 x 200
             // image gives 200 x 100. If the image cannot be read both stay 0 and are clamped to 1,
             // the smallest value the width and height boxes receive here.
-            decimal Prozent = tbWatermarkSize.Value;
-            decimal Hundert = (decimal)100;
-            decimal ImageWidth = (decimal)0;
-            decimal ImageHeight = (decimal)0;
+            decimal Percent = tbWatermarkSize.Value;
+            decimal ImageWidth = 0;
+            decimal ImageHeight = 0;
             try
             {
                 Image ImageOriginal = Image.FromFile(txtWatermarkImage.Text);
@@ -369,8 +367,8 @@ namespace PDFToEXEConverter
             catch
             {
             }
-            decimal WatermarkWidth = Prozent / Hundert * ImageWidth;
-            decimal WatermarkHeight = Prozent / Hundert * ImageHeight;
+            decimal WatermarkWidth = Percent / 100 * ImageWidth;
+            decimal WatermarkHeight = Percent / 100 * ImageHeight;
             nudWatermarkWidth.Value = (int)Math.Max(1, WatermarkWidth);
             nudWatermarkHeight.Value = (int)Math.Max(1, WatermarkHeight);
             UpdateLogoWatermark();
@@ -385,10 +383,9 @@ namespace PDFToEXEConverter
             // avoids the exception TrackBar throws for out-of-range values.
             tbWatermarkSize.Value = Math.Min(tbWatermarkSize.Maximum, (int)nudWatermarkSize.Value);
             Settings.Default.WatermarkLogoSize = tbWatermarkSize.Value;
-            decimal Prozent = tbWatermarkSize.Value;
-            decimal Hundert = (decimal)100;
-            decimal ImageWidth = (decimal)0;
-            decimal ImageHeight = (decimal)0;
+            decimal Percent = tbWatermarkSize.Value;
+            decimal ImageWidth = 0;
+            decimal ImageHeight = 0;
             try
             {
                 Image ImageOriginal = Image.FromFile(txtWatermarkImage.Text);
@@ -399,8 +396,8 @@ namespace PDFToEXEConverter
             catch
             {
             }
-            decimal WatermarkWidth = Prozent / Hundert * ImageWidth;
-            decimal WatermarkHeight = Prozent / Hundert * ImageHeight;
+            decimal WatermarkWidth = Percent / 100 * ImageWidth;
+            decimal WatermarkHeight = Percent / 100 * ImageHeight;
             nudWatermarkWidth.Value = (int)Math.Max(1, WatermarkWidth);
             nudWatermarkHeight.Value = (int)Math.Max(1, WatermarkHeight);
             UpdateLogoWatermark();
@@ -437,18 +434,14 @@ namespace PDFToEXEConverter
                     // would appear.
                     if (ofd.FileName.ToLower().EndsWith(".ico"))
                     {
-                        Icon i1 = new Icon(ofd.FileName);
-                        Bitmap i2 = i1.ToBitmap();
-                        picEXEIcon.Image = i2;
+                        picEXEIcon.Image = new Icon(ofd.FileName).ToBitmap();
                     }
                     else
                     {
-                        Image i3 = Image.FromFile(ofd.FileName);
-                        Bitmap bmp = (Bitmap)i3;
-                        Icon i4 = Icon.FromHandle(bmp.GetHicon());
-                        Bitmap i2 = i4.ToBitmap();
-                        i3.Dispose();
-                        picEXEIcon.Image = i2;
+                        Bitmap bmp = (Bitmap)Image.FromFile(ofd.FileName);
+                        Bitmap icon = Icon.FromHandle(bmp.GetHicon()).ToBitmap();
+                        bmp.Dispose();
+                        picEXEIcon.Image = icon;
                     }
                 }
                 catch
@@ -482,7 +475,7 @@ namespace PDFToEXEConverter
         }
         private void btnViewMachineSignatures_Click(object sender, EventArgs e)
         {
-            string GetMachineSignatureFileName = System.IO.Path.Combine(Application.StartupPath, ("GetMachineSignature.exe"));
+            string GetMachineSignatureFileName = System.IO.Path.Combine(Application.StartupPath, "GetMachineSignature.exe");
             if (System.IO.File.Exists(GetMachineSignatureFileName) == false)
             {
                 Module.ShowMessage("Error could not find File :" + GetMachineSignatureFileName);
@@ -557,13 +550,13 @@ namespace PDFToEXEConverter
                 OutputDir = System.IO.Path.GetDirectoryName(PDFFilename);
                 OutputFilepath = System.IO.Path.Combine(OutputDir, txtEXEFilename.Text.Replace("[FILENAME]", System.IO.Path.GetFileNameWithoutExtension(PDFFilename)) + ".exe");
             }
-            else if(Instance.cmbOutputDir.Text.ToString().StartsWith(TranslateHelper.Translate("Subfolder") + " : "))
+            else if(Instance.cmbOutputDir.Text.StartsWith(TranslateHelper.Translate("Subfolder") + " : "))
             {
                 // The prefix length is computed from the translated label, so the subfolder name
                 // is whatever follows "Subfolder : " in the current UI language; a change to the
                 // label format must match here.
-                int tl = (TranslateHelper.Translate("Subfolder") + " : ").Length;
-                string sub = Instance.cmbOutputDir.Text.ToString().Substring(tl);
+                int prefixLength = (TranslateHelper.Translate("Subfolder") + " : ").Length;
+                string sub = Instance.cmbOutputDir.Text.Substring(prefixLength);
                 OutputFilepath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(PDFFilename) + "\\" + sub, txtEXEFilename.Text.Replace("[FILENAME]", System.IO.Path.GetFileNameWithoutExtension(PDFFilename)) + ".exe");
             }
             else
