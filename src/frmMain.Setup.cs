@@ -14,8 +14,6 @@ namespace PDFToEXEConverter
     {
         public bool AddFile(string filepath, string password, string rootfolder)
         {
-            string ext = "*" + Path.GetExtension(filepath).ToLower() + ";";
-
             DataRow dr = dt.NewRow();
             FileInfo fo = new FileInfo(filepath);
             // Integer division truncates, so a file under 1024 bytes shows as "0KB" and 1536 bytes
@@ -510,10 +508,9 @@ namespace PDFToEXEConverter
             cmbOutputDir.Items.Add(TranslateHelper.Translate("Same Folder of Document"));
             cmbOutputDir.Items.Add(TranslateHelper.Translate("Subfolder of Document"));
 
-            // SpecialFolder.Personal is the user's Documents folder, not the desktop.
-            string desktopfolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal).ToString();
+            string documentsfolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
 
-            cmbOutputDir.Items.Add(desktopfolder);
+            cmbOutputDir.Items.Add(documentsfolder);
             cmbOutputDir.Items.Add("---------------------------------------------------------------------------------------");
 
             OutputFolderHelper.LoadOutputFolders();
@@ -695,8 +692,8 @@ namespace PDFToEXEConverter
 
                 bool maximized = this.WindowState == FormWindowState.Maximized;
 
-                // The window is restored to Normal while it is rebuilt. Line 645 maximizes it
-                // again if it was maximized before.
+                // The window is restored to Normal while it is rebuilt, and maximized again below
+                // if it was maximized before.
                 this.WindowState = FormWindowState.Normal;
 
                 // All controls are removed and recreated so that new translations apply.
