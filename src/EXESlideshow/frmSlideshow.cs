@@ -103,7 +103,7 @@ namespace EXESlideshow
                 remainingSeconds = double.Parse(reading[1]) - double.Parse(state[2], CultureInfo.InvariantCulture);
             }
             if ((views != null && int.Parse(state[0]) >= int.Parse(views[1])) || (reading != null && remainingSeconds <= 0)
-                || (expire != null && now > long.Parse(state[1]) + (long.Parse(expire[1]) * 86400 + long.Parse(expire[2])) * 10000000L))
+                || (expire != null && now > long.Parse(state[1]) + (long.Parse(expire[1]) * 86400 + long.Parse(expire[2])) * TimeSpan.TicksPerSecond))
             {
                 return "This Slideshow has expired !";
             }
